@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class BreakableObject : MonoBehaviour
+{
+    public float destrucitonForce;
+    bool blocked;
+    void Start()
+    {
+        blocked = false;
+    }
+
+    private void OnTriggerEnter(Collider other)
+    {
+        // Blocked is set before adding the Rigidbody, so a second trigger never adds another one.
+        if (other.tag == "Player" && !blocked)
+        {
+            blocked = true;
+            Rigidbody t = gameObject.AddComponent<Rigidbody>();
+            t.mass = 100;
+            t.angularDrag = 5;
+            t.isKinematic = false;
+            t.useGravity = true;
+            // The push follows the player's world position from the origin, not the line from
+            // player to object.
+            t.AddForce(other.gameObject.transform.position.normalized * destrucitonForce, ForceMode.Impulse);
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using DG.Tweening;
+using UnityEngine;
+
+public class SnowTrigger : MonoBehaviour
+{
+    void OnTriggerEnter(Collider other)
+    {
+        if (other.tag == "Player")
+        {
+            GameManager.instance.inDirt = true;
+        }
+    }
+    void OnTriggerStay(Collider other)
+    {
+        if (other.tag == "Player")
+        {
+            GameManager.instance.inDirt = true;
+        }
+    }
+
+    void OnTriggerExit(Collider other)
+    {
+        if (other.tag == "Player")
+        {
+            GameManager.instance.inDirt = false;
+        }
+    }
+  
+}

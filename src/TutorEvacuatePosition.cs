@@ -1,0 +1,44 @@
+using UnityEngine;
+
+public class TutorEvacuatePosition : MonoBehaviour
+{
+    private void OnTriggerStay(Collider other)
+    {
+        if (other.tag == "Player")
+        {
+            // Raw euler difference: alignment counts when it lies in (-2, 25) or (335, 360), so a
+            // 350 and 10 degree pair (340) passes.
+            float difference = other.gameObject.transform.eulerAngles.y - this.gameObject.transform.eulerAngles.y;
+            Debug.Log(difference);
+
+            if ((difference < 25 && difference > -2) || (difference > 335 && difference < 360))
+            {
+                // One-sided checks: anything more than 5 units away on the far side still passes.
+                if (other.gameObject.transform.position.z - this.gameObject.transform.position.z < 5)
+                {
+                    if (other.gameObject.transform.position.x - this.gameObject.transform.position.x < 5)
+                    {
+                        SetCarToPosition(other.gameObject);
+                    }
+                }
+            }                   
+        }
+    }
+    /// <summary>
+    /// Snaps the car onto this marker, shows tutorial window 9, and removes the marker so this runs
+    /// once.
+    /// </summary>
+    private void SetCarToPosition(GameObject car)
+    {
+        if (car.GetComponent<RCCCarControllerV2>())
+        {
+            car.transform.position = this.gameObject.transform.position;
+            car.transform.rotation = this.gameObject.transform.rotation;
+            car.AddComponent<TutorialPosition>();
+            TutorialControllerV2.instance.ShowTutorialWindow(9);
+            Destroy(gameObject);
+        }
+        
+    }
+    
+}
