@@ -20,9 +20,8 @@ public class BreakableObject : MonoBehaviour
             t.angularDrag = 5;
             t.isKinematic = false;
             t.useGravity = true;
-            // The push follows the player's world position from the origin, not the line from
-            // player to object.
-            t.AddForce(other.gameObject.transform.position.normalized * destrucitonForce, ForceMode.Impulse);
+            // The push follows the line from the player to the object.
+            t.AddForce((transform.position - other.gameObject.transform.position).normalized * destrucitonForce, ForceMode.Impulse);
         }
     }
 }

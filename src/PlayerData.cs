@@ -187,5 +187,8 @@ public class PlayerData : MonoBehaviour
 
     void Initialize()
     {
+        carInformation.carInfo.ForEach(car => car.current = false);
+        carInformation.carInfo[0].Bougth = true;
+        carInformation.carInfo[0].current = true;
     }
 }

@@ -22,10 +22,10 @@ public class SetObjActiveOnLevel : MonoBehaviour
                 go.SetActive(false);
             }
         }
-        if (setActiveObj.Length > 0 && setActiveObj.Length >= PlayerData.missionLevel
-            && setActiveObj[PlayerData.missionLevel - 1] != null)
+        if (setActiveObj.Length > 0 && setActiveObj.Length > PlayerData.missionLevel
+            && setActiveObj[PlayerData.missionLevel] != null)
         {
-            setActiveObj[PlayerData.missionLevel - 1].SetActive(true);
+            setActiveObj[PlayerData.missionLevel].SetActive(true);
         }
     }
 
@@ -96,7 +96,7 @@ public class SetObjActiveOnLevel : MonoBehaviour
 
         for (int i = transform.childCount-1; i >=0 ; i--)
         {
-            objectsDictionary[i].SetAsFirstSibling();
+            objectsDictionary[i + 1].SetAsFirstSibling();
         }
     }
 }

@@ -141,7 +141,7 @@ public class TaskController : MonoBehaviour
     {
         MissionCompleted();
         FiishPrefab.transform.position = Vector3.zero;
-        if (PlayerData.levelPackInformation.CurrentLevelPackInfo.currentHighestLevel <= PlayerData.levelPackInformation.CurrentLevelPackInfo.highestLevel
+        if (PlayerData.missionLevel < PlayerData.levelPackInformation.CurrentLevelPackInfo.highestLevel
             && PlayerData.missionLevel >= PlayerData.levelPackInformation.CurrentLevelPackInfo.currentHighestLevel)
         {
             PlayerData.levelPackInformation.CurrentLevelPackInfo.currentHighestLevel = PlayerData.missionLevel + 1;

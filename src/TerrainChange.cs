@@ -43,7 +43,7 @@ public class TerrainChange : MonoBehaviour
     public void DeleteTreeToDestroy()
     {
         var treeDestroyIds = GetComponentsInChildren<TreeIds>();
-        for (int i = treeDestroyIds.Length - 1; i >0; i--)
+        for (int i = treeDestroyIds.Length - 1; i >= 0; i--)
         {
             DestroyImmediate(treeDestroyIds[i].gameObject);
         }

@@ -13,10 +13,10 @@ public class TutorEvacuatePosition : MonoBehaviour
 
             if ((difference < 25 && difference > -2) || (difference > 335 && difference < 360))
             {
-                // One-sided checks: anything more than 5 units away on the far side still passes.
-                if (other.gameObject.transform.position.z - this.gameObject.transform.position.z < 5)
+                // The truck must be within 5 units of the marker along z and along x.
+                if (Mathf.Abs(other.gameObject.transform.position.z - this.gameObject.transform.position.z) < 5)
                 {
-                    if (other.gameObject.transform.position.x - this.gameObject.transform.position.x < 5)
+                    if (Mathf.Abs(other.gameObject.transform.position.x - this.gameObject.transform.position.x) < 5)
                     {
                         SetCarToPosition(other.gameObject);
                     }

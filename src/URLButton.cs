@@ -17,12 +17,13 @@ public class URLButton : MonoBehaviour
     }
 
     /// <summary>
-    /// Maps the first 15 characters of the bundle id to the publisher name used in the search. If
-    /// nothing matches, companyName keeps its previous value.
+    /// Maps the company part of the bundle id (up to its second dot) to the publisher name used in
+    /// the search. If nothing matches, companyName keeps its previous value.
     /// </summary>
     private void SetCompanyName()
     {
-        switch (bundle.Substring(0, 15))
+        int companyEnd = bundle.IndexOf('.', bundle.IndexOf('.') + 1);
+        switch (companyEnd < 0 ? bundle : bundle.Substring(0, companyEnd))
         {
             case "com.evrotro":
                 companyName = "Sample+Publisher+A";

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks a traffic car.
+/// </summary>
+public class CarAI : MonoBehaviour
+{
+}

@@ -1,0 +1,6 @@
+public enum ManipulatorState
+{
+    Zero,
+    Up,
+    Down
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks a truck parked on the tutorial's position.
+/// </summary>
+public class TutorialPosition : MonoBehaviour
+{
+}

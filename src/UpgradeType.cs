@@ -1,0 +1,6 @@
+public enum UpgradeType
+{
+    engine,
+    brake,
+    steer
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Wheel settings entry; holds no data.
+/// </summary>
+public class Wheeles
+{
+}
