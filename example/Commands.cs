@@ -64,7 +64,11 @@ public static class Commands
                     return "Commands: " + Help;
             }
         }
-        catch (Exception error) when (error is IndexOutOfRangeException || error is ArgumentException || error is FormatException)
+        catch (ArgumentException error)
+        {
+            return error.Message;
+        }
+        catch (Exception error) when (error is IndexOutOfRangeException || error is FormatException)
         {
             return "Commands: " + Help;
         }

@@ -26,12 +26,12 @@ public static class GameScene
         {
             audio.clips.Add(AudioClip.Create(clip, 44100, 1, 44100, false));
         }
-        var mainCamera = Obj("Main Camera", null, 0, 5, -10);
+        var mainCamera = Obj("MainCamera", null, 0, 5, -10);
         mainCamera.tag = "MainCamera";
         mainCamera.Add<Camera>();
         mainCamera.Add<RCCCarCamera>();
         mainCamera.Add<RCCCamManager>();
-        var mapCamera = Obj("Map Camera", null, 0, 300, 0);
+        var mapCamera = Obj("MapCamera", null, 0, 300, 0);
         mapCamera.transform.rotation = Quaternion.Euler(90, 0, 0);
         mapCamera.Add<Camera>().orthographic = true;
         var rain = Obj("Rain").Add<RainScript>();
@@ -75,7 +75,7 @@ public static class GameScene
         for (int i = 0; i < Missions; i++)
         {
             career[i] = Mission(i, missions);
-            setActive[i] = Obj(string.Format("Mission Objects ({0})", i + 1), missionObjects);
+            setActive[i] = Obj(string.Format("Objects({0})", i + 1), missionObjects);
         }
         var task = Obj("TaskController").Add<TaskController>();
         task.win_screen = win;
@@ -144,7 +144,7 @@ public static class GameScene
     static Task Mission(int i, GameObject missions)
     {
         float x = i * 200;
-        var car = Obj("Car " + i, missions, x, 0, 40, false);
+        var car = Obj("Car" + i, missions, x, 0, 40, false);
         Box(car, new Vector3(0, 0.75f, 0), new Vector3(2, 1.5f, 4));
         car.Add<Rigidbody>().isKinematic = true;
         car.Add<CarEvacuation>();
@@ -155,8 +155,8 @@ public static class GameScene
         {
             description = i == 0 ? "Welcome to the job!\\nDrive to the broken car, hook it and tow it to the finish."
                 : "Mission " + (i + 1) + ": a car broke down.\\nTow it to the finish.",
-            StartPosition = Obj("Start " + i, missions, x).transform,
-            FinishPosition = Obj("Finish " + i, missions, x, 0, 300).transform,
+            StartPosition = Obj("Start" + i, missions, x).transform,
+            FinishPosition = Obj("Finish" + i, missions, x, 0, 300).transform,
             carToEvacuate = car,
             needRain = i % 3 == 2,
             isOnTimer = i % 4 == 3,
@@ -284,8 +284,8 @@ public static class GameScene
     /// </summary>
     static void Props()
     {
-        var second = Obj("Checkpoint 2", null, 0, 0, 150, false);
-        var first = Obj("Checkpoint 1", null, 0, 0, 100);
+        var second = Obj("Checkpoint2", null, 0, 0, 150, false);
+        var first = Obj("Checkpoint1", null, 0, 0, 100);
         Box(first, Vector3.zero, new Vector3(10, 4, 2), true);
         first.Add<Checkpoint>().Set("newTarget", second.transform);
         first.Add<CheckPointInstaller>();
@@ -314,7 +314,7 @@ public static class GameScene
         var traffic = Obj("Traffic");
         for (int i = 0; i < 3; i++)
         {
-            Obj("TrafficCar " + i, traffic, 0, 0, 100 + i * 200).Add<CarAI>();
+            Obj("TrafficCar" + i, traffic, 0, 0, 100 + i * 200).Add<CarAI>();
         }
         traffic.Add<CarOptimizer>();
 

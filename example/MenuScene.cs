@@ -13,10 +13,10 @@ public static class MenuScene
         Obj("PlayerData").Add<PlayerData>();
         var loading = Obj("Loading").Add<Loading>();
         loading.Back = Obj("Back", loading.gameObject, active: false);
-        var mainCamera = Obj("Main Camera");
+        var mainCamera = Obj("MainCamera");
         mainCamera.tag = "MainCamera";
         mainCamera.Add<Camera>();
-        var garageCamera = Obj("Garage Camera", active: false);
+        var garageCamera = Obj("GarageCamera", active: false);
         garageCamera.Add<Camera>();
 
         var packs = Obj("Packs");

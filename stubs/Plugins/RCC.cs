@@ -86,7 +86,7 @@ public class RCCCamManager : MonoBehaviour
     }
 }
 
-/// <summary>The tow button: a click toggles the truck's towOn; CarDecouple fires when it goes off.</summary>
+/// <summary>The tow button: a click toggles towOn of the truck (tagged Player); CarDecouple fires when it goes off.</summary>
 public class RCCUIDashboardButton : MonoBehaviour
 {
     public Action CarDecouple;
@@ -102,7 +102,8 @@ public class RCCUIDashboardButton : MonoBehaviour
 
     private void ToggleTow()
     {
-        RCCCarControllerV2 car = FindObjectOfType<RCCCarControllerV2>();
+        GameObject truck = GameObject.FindGameObjectWithTag("Player");
+        RCCCarControllerV2 car = truck != null ? truck.GetComponent<RCCCarControllerV2>() : null;
         if (car == null)
         {
             return;
