@@ -158,13 +158,13 @@ public static class Commands
         }
         var text = new StringBuilder(go.name + " " + typeName);
         var type = component.GetType();
-        foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
+        foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public))
         {
             text.Append("\n  " + field.Name + ": " + field.GetValue(component));
         }
-        foreach (var property in type.GetProperties(BindingFlags.Instance | BindingFlags.Public).Where(item => item.DeclaringType == type && item.GetIndexParameters().Length == 0))
+        foreach (var property in type.GetProperties(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public).Where(item => item.DeclaringType == type && item.GetIndexParameters().Length == 0))
         {
-            text.Append("\n  " + property.Name + ": " + property.GetValue(component));
+            text.Append("\n  " + property.Name + ": " + property.GetValue(property.GetMethod.IsStatic ? null : component));
         }
         return text.ToString();
     }
