@@ -120,6 +120,7 @@ public static class GameScene
         manager.LoadScreen = loading.Back.Add<LoadingScreen>();
         manager.CameraMap = mapCamera;
         WinButtons(win, manager);
+        Commands.Find("TutorialV2/Window14").GetComponent<Button>().onClick.AddPersistentListener(manager, "TutorialCompleted");
         for (int type = 1; type <= 3; type++)
         {
             Btn("Steer" + type, carGui, manager, "SetStereringType", type);
@@ -238,7 +239,7 @@ public static class GameScene
     static TutorialController Tutorial()
     {
         var root = Obj("Tutorial");
-        var mainText = Obj("MainText", root, active: false);
+        var mainText = Obj("MainText", root);
         Label("Text", mainText);
         var tutorial = root.Add<TutorialController>();
         var windows = new List<GameObject>();

@@ -49,6 +49,7 @@ public static class Program
         Register();
         Host.LoadScene("Menu");
         Host.Run(0.1f);
+        Console.WriteLine(Commands.Run("show Helper(Clone)"));
         Console.WriteLine("Commands: " + Commands.Help);
         string line;
         while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
