@@ -239,7 +239,7 @@ public static class GameScene
     static TutorialController Tutorial()
     {
         var root = Obj("Tutorial");
-        var mainText = Obj("MainText", root);
+        var mainText = Obj("MainText", root, active: false);
         Label("Text", mainText);
         var tutorial = root.Add<TutorialController>();
         var windows = new List<GameObject>();

@@ -131,12 +131,12 @@ public class TaskController : MonoBehaviour
         }
     }
 
-    [ContextMenu("Complete Mission")]
     public void CompleteMission(float delay)
     {
         Invoke("CompleteMission", delay);
     }
 
+    [ContextMenu("Complete Mission")]
     public void CompleteMission()
     {
         MissionCompleted();

@@ -65,10 +65,10 @@ public class TerrainChange : MonoBehaviour
     public void DeleteObjects()
     {
         i++;
-        foreach (Transform child in transform)
+        for (int index = transform.childCount - 1; index >= 0; index--)
         {
             i++;
-            DestroyImmediate(child.gameObject);
+            DestroyImmediate(transform.GetChild(index).gameObject);
         }
         Debug.Log(i);
     }

@@ -29,7 +29,7 @@ public class TutorialController : MonoBehaviour
     }
     public void ShowTutorialWindow(int index)
     {
-        Text textComponent = mainText.GetComponentInChildren<Text>();
+        Text textComponent = mainText.GetComponentInChildren<Text>(true);
         
         switch (index)
         {
