@@ -36,8 +36,9 @@ public class ButtonAutoCompliteMission : MonoBehaviour
 
     void GiveReward()
     {
-        GameManager.instance.taskController.CompleteMission();
+        // The pause panel closes first: closing it resumes time, which the win screen stops.
         _panelPause.gameObject.SetActive(false);
+        GameManager.instance.taskController.CompleteMission();
     }
 
     private void OnEnable()

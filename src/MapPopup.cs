@@ -42,6 +42,8 @@ public class MapPopup : MonoBehaviour {
     public void Show()
     {
         popup.Show();
+        MapCamera.enabled = true;
+        StartCoroutine(DisableCamera());
         Player = GameManager.instance.playerTransform;
         // Requires an object tagged "Finish" in the scene; FindGameObjectWithTag returns null
         // otherwise.

@@ -226,6 +226,7 @@ public class MissionTests : GameTest
         GMHZ_Show.IncentivizedComplited();
         Assert.False(Find("PausePanel").activeSelf);
         Assert.Equal("100", Find<Text>("WinPanel/Reward").text);
+        Assert.Equal(0f, Time.timeScale);
         Run("wait 0.1");
         Run("click WinPanel/Next");
         Assert.Equal(1, PlayerData.missionLevel);
@@ -290,10 +291,13 @@ public class MissionTests : GameTest
         Run("click GUI/Common/MapButton");
         Assert.True(Find("Map").activeSelf);
         var camera = Find<Camera>("MapCamera");
+        Assert.True(camera.enabled);
         foreach (var (mark, target) in new[] { ("PlayerMark", Truck), ("CarMark", "Missions/Car0"), ("FinishMark", "Finish") })
         {
             Assert.Equal((Vector2)camera.WorldToScreenPoint(Find(target).transform.position), Find<RectTransform>("Map/" + mark).anchoredPosition);
         }
+        Run("wait 0.6");
+        Assert.False(camera.enabled);
         Run("click Map/Close");
         Assert.False(Find("Map").activeSelf);
 
