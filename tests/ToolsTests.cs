@@ -262,6 +262,8 @@ public class ToolsTests : GameTest
         Find<TaskController>("TaskController").Description = new TextAsset("1,First\n2,Second");
         Run("menu TaskController Parse Description");
         Assert.Equal("Second", GameManager.instance.taskController.career[1].description);
+        Run("menu TaskController Complete Mission");
+        Assert.True(Find("WinPanel").activeSelf);
         Run("menu GameManager Pause");
         Assert.Equal(0, Time.timeScale);
         Run("menu GameManager Delete All Saves");
