@@ -11,12 +11,9 @@ namespace UnityEngine
         internal static double t, ut;
         static float scale = 1f;
 
-        public static float time => (float)t;
         public static float deltaTime { get; private set; } = (float)Step;
         public static float unscaledDeltaTime => (float)Step;
-        public static float unscaledTime => (float)ut;
-        public static float realtimeSinceStartup => (float)ut;
-        public static float fixedDeltaTime { get; set; } = (float)Step;
+        public static float fixedDeltaTime { get; private set; } = (float)Step;
         public static int frameCount { get; private set; }
         public static float timeScale { get => scale; set => scale = Math.Max(0f, value); }
 
@@ -42,7 +39,6 @@ namespace UnityEngine
         internal static HashSet<KeyCode> queued = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
 
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetKey(KeyCode key) => down.Contains(key);
 
         internal static void BeginFrame() => (down, queued) = (queued, new HashSet<KeyCode>());
         internal static void EndFrame() => down.Clear();
@@ -61,13 +57,7 @@ namespace UnityEngine
         static string Text(object message) => message == null ? "Null" : message.ToString();
 
         public static void Log(object message) => Host.Write(Text(message));
-        public static void Log(object message, Object context) => Log(message);
-        public static void LogWarning(object message) => Host.Write("Warning: " + Text(message));
-        public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) => Host.Write("Error: " + Text(message));
-        public static void LogError(object message, Object context) => LogError(message);
-        public static void LogException(Exception exception) => Host.Write("Exception: " + exception.GetType().FullName + ": " + exception.Message);
-        public static void LogException(Exception exception, Object context) => LogException(exception);
     }
 
     public static class Application
@@ -92,8 +82,5 @@ namespace UnityEngine
         }
 
         public static void OpenURL(string url) => Host.Write("OpenURL: " + url);
-
-        // Sends OnApplicationQuit to the live behaviours; the host decides when to stop.
-        public static void Quit() => Host.Quit();
     }
 }

@@ -29,19 +29,9 @@ namespace UnityEngine
     {
     }
 
-    public abstract class CustomYieldInstruction : IEnumerator
+    public sealed class WaitForSecondsRealtime : YieldInstruction
     {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-
-        public virtual void Reset()
-        {
-        }
-    }
-
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
+        readonly float waitTime;
         double until = -1;
 
         public WaitForSecondsRealtime(float time)
@@ -49,9 +39,7 @@ namespace UnityEngine
             waitTime = time;
         }
 
-        public float waitTime { get; set; }
-
-        public override bool keepWaiting
+        internal bool keepWaiting
         {
             get
             {
@@ -65,11 +53,10 @@ namespace UnityEngine
 
     public sealed class Coroutine : YieldInstruction
     {
-        internal enum Wait { Frame, Seconds, Custom, Routine, Operation, EndOfFrame, Fixed }
+        internal enum Wait { Frame, Seconds, Realtime, Routine, Operation, EndOfFrame, Fixed }
 
         internal MonoBehaviour owner;
         internal IEnumerator routine;
-        internal string method;
         internal bool done;
         internal Wait wait;
         internal object waitOn;
@@ -93,9 +80,9 @@ namespace UnityEngine
         static readonly List<Coroutine> running = new List<Coroutine>();
         static readonly List<Call> invokes = new List<Call>();
 
-        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string method)
+        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
         {
-            var co = new Coroutine { owner = owner, routine = routine, method = method };
+            var co = new Coroutine { owner = owner, routine = routine };
             running.Add(co);
             Step(co);
             return co;
@@ -140,13 +127,13 @@ namespace UnityEngine
                 case AsyncOperation:
                     co.wait = Coroutine.Wait.Operation;
                     break;
-                case CustomYieldInstruction c:
-                    co.wait = Coroutine.Wait.Custom;
-                    co.until = c.keepWaiting ? 1 : 0;
+                case WaitForSecondsRealtime r:
+                    co.wait = Coroutine.Wait.Realtime;
+                    co.until = r.keepWaiting ? 1 : 0;
                     break;
                 case IEnumerator nested:
                     co.wait = Coroutine.Wait.Routine;
-                    co.waitOn = Start(co.owner, nested, null);
+                    co.waitOn = Start(co.owner, nested);
                     break;
                 default:
                     co.wait = Coroutine.Wait.Frame;
@@ -167,7 +154,7 @@ namespace UnityEngine
             {
                 case Coroutine.Wait.Frame: return true;
                 case Coroutine.Wait.Seconds: return Time.t + 1e-6 >= co.until;
-                case Coroutine.Wait.Custom: return co.until == 0 || !((CustomYieldInstruction)co.waitOn).keepWaiting;
+                case Coroutine.Wait.Realtime: return co.until == 0 || !((WaitForSecondsRealtime)co.waitOn).keepWaiting;
                 case Coroutine.Wait.Routine: return ((Coroutine)co.waitOn).done;
                 case Coroutine.Wait.Operation: return ((AsyncOperation)co.waitOn).isDone;
                 default: return false;
@@ -188,9 +175,9 @@ namespace UnityEngine
         internal static void ResumeFrame() => Resume(c => c.wait < Coroutine.Wait.EndOfFrame, true);
         internal static void ResumeEndOfFrame() => Resume(c => c.wait == Coroutine.Wait.EndOfFrame, false);
 
-        internal static void Stop(MonoBehaviour owner, Predicate<Coroutine> match)
+        internal static void Stop(MonoBehaviour owner)
         {
-            foreach (Coroutine co in running.Where(c => ReferenceEquals(c.owner, owner) && match(c)).ToArray()) Finish(co);
+            foreach (Coroutine co in running.Where(c => ReferenceEquals(c.owner, owner)).ToArray()) Finish(co);
         }
 
         internal static void AddInvoke(MonoBehaviour owner, string name, float delay) =>
@@ -207,11 +194,7 @@ namespace UnityEngine
             }
         }
 
-        internal static void CancelInvoke(MonoBehaviour owner, string name) =>
-            invokes.RemoveAll(c => ReferenceEquals(c.owner, owner) && (name == null || c.name == name));
-
-        internal static bool IsInvoking(MonoBehaviour owner, string name) =>
-            invokes.Any(c => ReferenceEquals(c.owner, owner) && (name == null || c.name == name));
+        internal static void CancelInvoke(MonoBehaviour owner) => invokes.RemoveAll(c => ReferenceEquals(c.owner, owner));
 
         internal static void Clear()
         {

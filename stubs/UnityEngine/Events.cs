@@ -22,10 +22,6 @@ namespace UnityEngine.Events
 
         readonly List<PersistentCall> persistent = new List<PersistentCall>();
 
-        public int GetPersistentEventCount() => persistent.Count;
-        public Object GetPersistentTarget(int index) => persistent[index].target;
-        public string GetPersistentMethodName(int index) => persistent[index].method;
-
         public void AddPersistentListener(Object target, string methodName) =>
             persistent.Add(new PersistentCall { target = target, method = methodName });
 
@@ -97,8 +93,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) => calls.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => calls.RemoveAll(c => c.Equals(call));
-        public void RemoveAllListeners() => calls.Clear();
 
         public void Invoke(T0 arg0)
         {

@@ -24,13 +24,7 @@ namespace UnityEngine
             Attach(m_Transform);
         }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
-
         public Transform transform => m_Transform;
-        public GameObject gameObject => this;
         public string tag { get => m_Tag; set => m_Tag = value ?? "Untagged"; }
         public int layer { get; set; }
         public bool activeSelf => m_ActiveSelf;
@@ -75,8 +69,7 @@ namespace UnityEngine
                 return null;
             }
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type need in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-                    if (need != null && !need.IsAbstract && GetComponent(need) is null) AddComponent(need);
+                if (r.m_Type0 != null && !r.m_Type0.IsAbstract && GetComponent(r.m_Type0) is null) AddComponent(r.m_Type0);
             var c = (Component)Activator.CreateInstance(type, true);
             Attach(c);
             if (c is MonoBehaviour mb && !isAsset && !Host.deferAwake && activeInHierarchy) Host.Wake(mb);
@@ -99,7 +92,6 @@ namespace UnityEngine
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
         public T[] GetComponents<T>() => components.Where(c => c is T).Cast<T>().ToArray();
-        public Component[] GetComponents(Type type) => components.Where(type.IsInstanceOfType).ToArray();
 
         public T GetComponentInChildren<T>(bool includeInactive = false) =>
             (T)(object)GetComponentInChildren(typeof(T), includeInactive);
@@ -109,9 +101,6 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
             InChildren(typeof(T), includeInactive).Cast<T>().ToArray();
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) =>
-            InChildren(type, includeInactive).ToArray();
 
         IEnumerable<Component> InChildren(Type type, bool includeInactive)
         {
@@ -135,8 +124,6 @@ namespace UnityEngine
             return null;
         }
 
-        public void SendMessage(string methodName) => SendMessage(methodName, null);
-
         public void SendMessage(string methodName, object value)
         {
             if (!activeInHierarchy) return;
@@ -144,9 +131,6 @@ namespace UnityEngine
                 if (c is MonoBehaviour mb && !mb.destroyed) Host.CallByName(mb, methodName, value, typeof(MonoBehaviour));
         }
 
-        public static GameObject Find(string name) => Host.LiveObjects().FirstOrDefault(g => g.m_Name == name);
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
         public static GameObject FindGameObjectWithTag(string tag) => Host.LiveObjects().FirstOrDefault(g => g.m_Tag == tag);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => Host.LiveObjects().Where(g => g.m_Tag == tag).ToArray();
     }
 }

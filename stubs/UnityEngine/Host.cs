@@ -14,13 +14,12 @@ namespace UnityEngine
         public static Action<string> Log = Console.WriteLine;
         public static readonly List<Exception> Errors = new List<Exception>();
 
-        static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-        internal static readonly List<string> sceneNames = new List<string>();
+        internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static readonly Dictionary<string, Object> prefabs = new Dictionary<string, Object>();
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
-        static readonly List<(Object obj, double due)> destroys = new List<(Object, double)>();
-        static readonly List<(string name, LoadSceneMode mode, AsyncOperation op)> loads = new List<(string, LoadSceneMode, AsyncOperation)>();
+        static readonly List<Object> destroys = new List<Object>();
+        static readonly List<(string name, AsyncOperation op)> loads = new List<(string, AsyncOperation)>();
         static int assetMode;
         internal static bool deferAwake;
 
@@ -29,11 +28,7 @@ namespace UnityEngine
         public static IEnumerable<GameObject> Roots =>
             objects.Where(g => !g.destroyed && g.m_Transform.m_Parent is null).ToArray();
 
-        public static void RegisterScene(string name, Action build)
-        {
-            if (!scenes.ContainsKey(name)) sceneNames.Add(name);
-            scenes[name] = build;
-        }
+        public static void RegisterScene(string name, Action build) => scenes[name] = build;
 
         public static void RegisterPrefab(string path, Object asset) => prefabs[path] = asset;
         internal static bool TryGetPrefab(string path, out Object asset) => prefabs.TryGetValue(path, out asset);
@@ -51,7 +46,7 @@ namespace UnityEngine
             }
         }
 
-        public static void LoadScene(string name) => LoadSceneNow(name, LoadSceneMode.Single);
+        public static void LoadScene(string name) => LoadSceneNow(name);
 
         public static void Frame()
         {
@@ -258,23 +253,22 @@ namespace UnityEngine
             }
         }
 
-        internal static void ScheduleDestroy(Object obj, float delay) => destroys.Add((obj, Time.t + delay));
+        internal static void ScheduleDestroy(Object obj) => destroys.Add(obj);
 
         static void RunDestroys()
         {
-            for (int pass = 0; pass < 10; pass++)
+            for (int pass = 0; pass < 10 && destroys.Count > 0; pass++)
             {
-                var due = destroys.Where(d => Time.t + 1e-6 >= d.due).ToArray();
-                if (due.Length == 0) return;
-                destroys.RemoveAll(d => Time.t + 1e-6 >= d.due);
-                foreach (var d in due) DestroyNow(d.obj);
+                Object[] due = destroys.ToArray();
+                destroys.Clear();
+                foreach (Object d in due) DestroyNow(d);
             }
         }
 
         static void Halt(MonoBehaviour mb)
         {
-            Scheduler.Stop(mb, co => true);
-            Scheduler.CancelInvoke(mb, null);
+            Scheduler.Stop(mb);
+            Scheduler.CancelInvoke(mb);
         }
 
         internal static void DestroyNow(Object obj)
@@ -331,13 +325,13 @@ namespace UnityEngine
             go.destroyed = true;
         }
 
-        internal static void QueueLoad(string name, LoadSceneMode mode, AsyncOperation op) => loads.Add((name, mode, op));
+        internal static void QueueLoad(string name, AsyncOperation op) => loads.Add((name, op));
 
         static void RunLoads()
         {
             while (loads.Count > 0)
             {
-                var (name, mode, op) = loads[0];
+                var (name, op) = loads[0];
                 if (op != null && !op.allowSceneActivation)
                 {
                     op.progress = 0.9f;
@@ -346,7 +340,7 @@ namespace UnityEngine
                 loads.RemoveAt(0);
                 try
                 {
-                    LoadSceneNow(name, mode);
+                    LoadSceneNow(name);
                 }
                 catch (Exception e)
                 {
@@ -356,15 +350,12 @@ namespace UnityEngine
             }
         }
 
-        internal static void LoadSceneNow(string name, LoadSceneMode mode)
+        internal static void LoadSceneNow(string name)
         {
             if (!scenes.TryGetValue(name, out Action build)) throw new ArgumentException("Scene '" + name + "' is not registered.");
-            if (mode == LoadSceneMode.Single)
-            {
-                foreach (GameObject go in Roots)
-                    if (!go.keepOnLoad) DestroyNow(go);
-                ActiveScene = name;
-            }
+            foreach (GameObject go in Roots)
+                if (!go.keepOnLoad) DestroyNow(go);
+            ActiveScene = name;
             deferAwake = true;
             try
             {
@@ -383,13 +374,7 @@ namespace UnityEngine
                 foreach (Component c in go.components.ToArray())
                     if (c is MonoBehaviour mb && !mb.destroyed && go.activeInHierarchy) Wake(mb);
             }
-            SceneManager.RaiseLoaded(new Scene(name), mode);
-        }
-
-        internal static void Quit()
-        {
-            foreach (MonoBehaviour mb in behaviours.ToArray())
-                if (!mb.destroyed && mb.awakened) Callback(mb, "OnApplicationQuit");
+            SceneManager.RaiseLoaded(new Scene(name));
         }
     }
 

@@ -26,7 +26,6 @@ namespace UnityEngine
             }
         }
 
-        public int GetInstanceID() => instanceId;
         public override string ToString() => name;
         public override int GetHashCode() => instanceId;
         public override bool Equals(object other) => other is Object o ? this == o : other == null && destroyed;
@@ -42,15 +41,12 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public static implicit operator bool(Object o) => !IsNull(o);
 
-        public static void Destroy(Object obj) => Destroy(obj, 0f);
-
-        public static void Destroy(Object obj, float t)
+        public static void Destroy(Object obj)
         {
-            if (!IsNull(obj)) Host.ScheduleDestroy(obj, t);
+            if (!IsNull(obj)) Host.ScheduleDestroy(obj);
         }
 
         public static void DestroyImmediate(Object obj) => Host.DestroyNow(obj);
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => Host.DestroyNow(obj);
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -58,34 +54,15 @@ namespace UnityEngine
             if (go is not null) go.transform.root.gameObject.keepOnLoad = true;
         }
 
-        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-        public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
-        public static Object FindObjectOfType(Type type) => Host.FindObjects(type).FirstOrDefault();
-        public static Object[] FindObjectsOfType(Type type) => Host.FindObjects(type).ToArray();
+        public static T FindObjectOfType<T>() where T : Object => (T)Host.FindObjects(typeof(T)).FirstOrDefault();
+        public static T[] FindObjectsOfType<T>() where T : Object => Host.FindObjects(typeof(T)).Cast<T>().ToArray();
 
-        public static Object Instantiate(Object original) => Cloner.Clone(original, null, false, null, null);
-        public static Object Instantiate(Object original, Transform parent) => Instantiate(original, parent, false);
-
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) =>
-            Cloner.Clone(original, parent, instantiateInWorldSpace, null, null);
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
-            Cloner.Clone(original, null, false, position, rotation);
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) =>
-            Cloner.Clone(original, parent, false, position, rotation);
-
+        public static Object Instantiate(Object original) => Cloner.Clone(original, null, null, null);
         public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object =>
-            (T)Instantiate((Object)original, parent, worldPositionStays);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, null, null);
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
-            (T)Instantiate((Object)original, position, rotation);
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
-            (T)Instantiate((Object)original, position, rotation, parent);
+            (T)Cloner.Clone(original, null, position, rotation);
     }
 
     // Copies objects the way Unity serializes them: user types copy public and [SerializeField] fields,
@@ -95,7 +72,7 @@ namespace UnityEngine
         internal static readonly object Skip = new object();
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-        internal static Object Clone(Object original, Transform parent, bool worldStays, Vector3? pos, Quaternion? rot)
+        internal static Object Clone(Object original, Transform parent, Vector3? pos, Quaternion? rot)
         {
             if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
@@ -115,7 +92,7 @@ namespace UnityEngine
             Transform st = src.transform, t = copy.transform;
             t.m_LocalPosition = st.position;
             t.m_LocalRotation = st.rotation;
-            if (parent is not null) t.SetParentRaw(parent, worldStays && !pos.HasValue);
+            if (parent is not null) t.SetParentRaw(parent, false);
             if (pos.HasValue)
             {
                 t.position = pos.Value;

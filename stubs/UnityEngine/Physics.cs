@@ -14,44 +14,24 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
         public float distance { get; set; }
         public Collider collider { get; set; }
-        public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
-
-        public Transform transform
-        {
-            get
-            {
-                Rigidbody body = rigidbody;
-                return body != null ? body.transform : collider != null ? collider.transform : null;
-            }
-        }
     }
 
     public static class Physics
     {
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity) =>
-            Raycast(origin, direction, out _, maxDistance);
-
-        public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity) =>
-            Raycast(ray.origin, ray.direction, out _, maxDistance);
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity) =>
-            Raycast(ray.origin, ray.direction, out hitInfo, maxDistance);
-
         // Tests enabled BoxColliders of active objects as axis-aligned world boxes (rotation ignored);
         // boxes containing the origin are skipped; the nearest hit wins.
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity)
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo)
         {
             hitInfo = default;
-            Vector3 dir = direction.normalized;
+            Vector3 origin = ray.origin, dir = ray.direction.normalized;
             if (dir == Vector3.zero)
             {
                 return false;
             }
             bool found = false;
-            float best = maxDistance;
+            float best = Mathf.Infinity;
             foreach (BoxCollider box in Object.FindObjectsOfType<BoxCollider>())
             {
                 if (!box.enabled)
@@ -61,22 +41,20 @@ namespace UnityEngine
                 Vector3 scale = box.transform.lossyScale;
                 Vector3 centre = box.transform.TransformPoint(box.center);
                 Vector3 extents = Vector3.Scale(box.size, new Vector3(Math.Abs(scale.x), Math.Abs(scale.y), Math.Abs(scale.z))) * 0.5f;
-                if (HitBox(origin, dir, centre - extents, centre + extents, out float distance, out int axis) && distance <= best)
+                if (HitBox(origin, dir, centre - extents, centre + extents, out float distance) && distance <= best)
                 {
                     best = distance;
                     found = true;
-                    Vector3 normal = Vector3.zero;
-                    normal[axis] = dir[axis] > 0f ? -1f : 1f;
-                    hitInfo = new RaycastHit { point = origin + dir * distance, normal = normal, distance = distance, collider = box };
+                    hitInfo = new RaycastHit { point = origin + dir * distance, distance = distance, collider = box };
                 }
             }
             return found;
         }
 
-        private static bool HitBox(Vector3 o, Vector3 d, Vector3 min, Vector3 max, out float distance, out int axis)
+        private static bool HitBox(Vector3 o, Vector3 d, Vector3 min, Vector3 max, out float distance)
         {
             distance = 0f;
-            axis = -1;
+            int axis = -1;
             if (o.x >= min.x && o.x <= max.x && o.y >= min.y && o.y <= max.y && o.z >= min.z && o.z <= max.z)
             {
                 return false;
@@ -105,24 +83,15 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity { get; set; }
-        public Vector3 angularVelocity { get; set; }
         public float mass { get; set; } = 1f;
-        public float drag { get; set; }
         public float angularDrag { get; set; } = 0.05f;
         public bool isKinematic { get; set; }
         public bool useGravity { get; set; } = true;
-        public Vector3 centerOfMass { get; set; }
 
         // Kinematic bodies ignore forces, as in Unity.
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
             if (!isKinematic) velocity += Change(force, mode);
-        }
-
-        // Torque is applied with a unit inertia tensor.
-        public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force)
-        {
-            if (!isKinematic) angularVelocity += Change(torque, mode);
         }
 
         private Vector3 Change(Vector3 f, ForceMode mode) => mode switch
@@ -132,10 +101,6 @@ namespace UnityEngine
             ForceMode.Acceleration => f * Time.fixedDeltaTime,
             _ => f / mass * Time.fixedDeltaTime
         };
-
-        public void MovePosition(Vector3 position) => transform.position = position;
-        public void Sleep() { }
-        public void WakeUp() { }
     }
 
     public class Joint : Component
@@ -144,20 +109,15 @@ namespace UnityEngine
         public Vector3 anchor { get; set; }
         public Vector3 connectedAnchor { get; set; }
         public bool autoConfigureConnectedAnchor { get; set; } = true;
-        public Vector3 axis { get; set; } = Vector3.right;
-        public float breakForce { get; set; } = Mathf.Infinity;
     }
 
     public struct SoftJointLimit
     {
         public float limit { get; set; }
-        public float bounciness { get; set; }
-        public float contactDistance { get; set; }
     }
 
     public class CharacterJoint : Joint
     {
-        public Vector3 swingAxis { get; set; } = Vector3.up;
         public SoftJointLimit lowTwistLimit { get; set; } = new SoftJointLimit { limit = -20f };
         public SoftJointLimit highTwistLimit { get; set; } = new SoftJointLimit { limit = 70f };
         public SoftJointLimit swing1Limit { get; set; } = new SoftJointLimit { limit = 40f };
@@ -168,7 +128,6 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
-        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
     }
 
     public class BoxCollider : Collider
@@ -177,11 +136,7 @@ namespace UnityEngine
         public Vector3 size { get; set; } = Vector3.one;
     }
 
-    public class SphereCollider : Collider
-    {
-        public Vector3 center { get; set; }
-        public float radius { get; set; } = 0.5f;
-    }
+    public class SphereCollider : Collider { }
 
     public class MeshCollider : Collider
     {
@@ -193,34 +148,12 @@ namespace UnityEngine
         public TerrainData terrainData { get; set; }
     }
 
-    public struct ContactPoint
-    {
-        public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
-        public Collider thisCollider { get; set; }
-        public Collider otherCollider { get; set; }
-    }
+    public struct ContactPoint { }
 
     // Built by the host when it reports a collision.
     public class Collision
     {
-        public Collision() { }
-
-        public Collision(Collider collider, Vector3 relativeVelocity, params ContactPoint[] contacts)
-        {
-            this.collider = collider;
-            rigidbody = collider != null ? collider.attachedRigidbody : null;
-            this.relativeVelocity = relativeVelocity;
-            this.contacts = contacts ?? new ContactPoint[0];
-        }
-
-        public Collider collider { get; set; }
-        public Rigidbody rigidbody { get; set; }
         public Vector3 relativeVelocity { get; set; }
         public ContactPoint[] contacts { get; set; } = new ContactPoint[0];
-        public int contactCount => contacts?.Length ?? 0;
-        public ContactPoint GetContact(int index) => contacts[index];
-        public GameObject gameObject => rigidbody != null ? rigidbody.gameObject : collider != null ? collider.gameObject : null;
-        public Transform transform => rigidbody != null ? rigidbody.transform : collider != null ? collider.transform : null;
     }
 }

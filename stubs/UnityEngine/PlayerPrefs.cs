@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public static class PlayerPrefs
     {
-        // One line per key: kind (i, f or s), tab, key, tab, value; tabs, newlines and backslashes are escaped.
+        // One line per key: kind (i or s), tab, key, tab, value; tabs, newlines and backslashes are escaped.
         static Dictionary<string, (char kind, string value)> prefs;
         static string loadedFrom;
 
@@ -61,22 +61,8 @@ namespace UnityEngine
 
         public static bool HasKey(string key) => Prefs.ContainsKey(key);
         public static void SetInt(string key, int value) => Set(key, 'i', value.ToString(CultureInfo.InvariantCulture));
-        public static void SetFloat(string key, float value) => Set(key, 'f', value.ToString("R", CultureInfo.InvariantCulture));
         public static void SetString(string key, string value) => Set(key, 's', value ?? "");
-        public static int GetInt(string key) => GetInt(key, 0);
-        public static int GetInt(string key, int defaultValue) => Get(key, 'i') is string s ? int.Parse(s, CultureInfo.InvariantCulture) : defaultValue;
-        public static float GetFloat(string key) => GetFloat(key, 0f);
-
-        public static float GetFloat(string key, float defaultValue) =>
-            Get(key, 'f') is string s ? float.Parse(s, CultureInfo.InvariantCulture) : defaultValue;
-
-        public static string GetString(string key) => GetString(key, "");
-        public static string GetString(string key, string defaultValue) => Get(key, 's') ?? defaultValue;
-
-        public static void DeleteKey(string key)
-        {
-            if (Prefs.Remove(key)) Save();
-        }
+        public static int GetInt(string key) => Get(key, 'i') is string s ? int.Parse(s, CultureInfo.InvariantCulture) : 0;
 
         public static void DeleteAll()
         {

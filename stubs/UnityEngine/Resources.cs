@@ -11,15 +11,6 @@ namespace UnityEngine
 {
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
-
-        public static ScriptableObject CreateInstance(Type type)
-        {
-            var so = (ScriptableObject)Activator.CreateInstance(type, true);
-            Init(so);
-            return so;
-        }
-
         internal static void Init(ScriptableObject so)
         {
             Host.Call(so, Reflect.Callback(so.GetType(), "Awake"), null);
@@ -31,17 +22,12 @@ namespace UnityEngine
     {
         readonly string m_Text;
 
-        public TextAsset() : this("")
-        {
-        }
-
         public TextAsset(string text)
         {
             m_Text = text ?? "";
         }
 
         public string text => m_Text;
-        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(m_Text);
     }
 
     public static class Resources
@@ -53,11 +39,7 @@ namespace UnityEngine
 
         public static Object Load(string path, Type type)
         {
-            if (Host.TryGetPrefab(path, out Object asset))
-            {
-                if (type.IsInstanceOfType(asset)) return asset;
-                if (asset is GameObject go && typeof(Component).IsAssignableFrom(type)) return go.GetComponent(type);
-            }
+            if (Host.TryGetPrefab(path, out Object asset) && type.IsInstanceOfType(asset)) return asset;
             string file = Path.Combine(AppContext.BaseDirectory, "Resources", path);
             if (typeof(ScriptableObject).IsAssignableFrom(type) && !type.IsAbstract && File.Exists(file + ".json"))
                 return Cached("json:" + path, type, () =>
@@ -71,8 +53,6 @@ namespace UnityEngine
                 });
             if (type.IsAssignableFrom(typeof(Sprite)) && File.Exists(file + ".png"))
                 return Cached("png:" + path, type, () => new Sprite { name = Path.GetFileName(path) });
-            if (type.IsAssignableFrom(typeof(TextAsset)) && File.Exists(file + ".txt"))
-                return new TextAsset(File.ReadAllText(file + ".txt")) { name = Path.GetFileName(path) };
             return null;
         }
 

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: scene loading through the host's registered scene builders.
 using System;
-using System.Linq;
 using UnityEngine.Events;
 
 namespace UnityEngine
@@ -10,14 +9,11 @@ namespace UnityEngine
         public bool isDone { get; private set; }
         public float progress { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
-        public event Action<AsyncOperation> completed;
 
         internal void Complete()
         {
             isDone = true;
             progress = 1f;
-            completed?.Invoke(this);
         }
     }
 }
@@ -26,8 +22,7 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode
     {
-        Single,
-        Additive
+        Single
     }
 
     public struct Scene
@@ -38,53 +33,39 @@ namespace UnityEngine.SceneManagement
         }
 
         public string name { get; }
-        public int buildIndex => Host.sceneNames.IndexOf(name);
-        public bool isLoaded => name != null && name == Host.ActiveScene;
-        public bool IsValid() => name != null;
-
-        public GameObject[] GetRootGameObjects() =>
-            isLoaded ? Host.Roots.Where(g => !g.keepOnLoad).ToArray() : new GameObject[0];
     }
 
     public static class SceneManager
     {
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
-        public static int sceneCount => 1;
-        public static Scene GetActiveScene() => new Scene(Host.ActiveScene);
-        public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
-        public static void LoadScene(int sceneBuildIndex) => LoadScene(NameOf(sceneBuildIndex));
-        public static void LoadScene(string sceneName, LoadSceneMode mode) => Queue(sceneName, mode, null);
-        public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(sceneName, LoadSceneMode.Single);
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => LoadSceneAsync(NameOf(sceneBuildIndex));
+        public static void LoadScene(string sceneName) => Queue(sceneName, null);
 
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
+        public static AsyncOperation LoadSceneAsync(string sceneName)
         {
             var op = new AsyncOperation();
-            return Queue(sceneName, mode, op) ? op : null;
+            return Queue(sceneName, op) ? op : null;
         }
 
-        static string NameOf(int index) => index >= 0 && index < Host.sceneNames.Count ? Host.sceneNames[index] : "#" + index;
-
-        static bool Queue(string name, LoadSceneMode mode, AsyncOperation op)
+        static bool Queue(string name, AsyncOperation op)
         {
-            if (!Host.sceneNames.Contains(name))
+            if (!Host.scenes.ContainsKey(name))
             {
                 Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings.");
                 return false;
             }
-            Host.QueueLoad(name, mode, op);
+            Host.QueueLoad(name, op);
             return true;
         }
 
-        internal static void RaiseLoaded(Scene scene, LoadSceneMode mode)
+        internal static void RaiseLoaded(Scene scene)
         {
             if (sceneLoaded == null) return;
             foreach (UnityAction<Scene, LoadSceneMode> handler in sceneLoaded.GetInvocationList())
             {
                 try
                 {
-                    handler(scene, mode);
+                    handler(scene, LoadSceneMode.Single);
                 }
                 catch (Exception e)
                 {

@@ -4,12 +4,6 @@ namespace UnityEngine
     public struct TreeInstance
     {
         public Vector3 position;
-        public float widthScale;
-        public float heightScale;
-        public float rotation;
-        public Color32 color;
-        public Color32 lightmapColor;
-        public int prototypeIndex;
     }
 
     public class TerrainData : Object
@@ -27,27 +21,10 @@ namespace UnityEngine
 
         public int treeInstanceCount => m_Trees.Length;
         public TreeInstance GetTreeInstance(int index) => m_Trees[index];
-        public void SetTreeInstance(int index, TreeInstance instance) => m_Trees[index] = instance;
     }
 
     public class Terrain : Behaviour
     {
         public TerrainData terrainData { get; set; }
-
-        // First enabled terrain of an active object.
-        public static Terrain activeTerrain
-        {
-            get
-            {
-                foreach (Terrain t in FindObjectsOfType<Terrain>())
-                {
-                    if (t.enabled) return t;
-                }
-                return null;
-            }
-        }
-
-        // A flat terrain: its height is the terrain object's own height.
-        public float SampleHeight(Vector3 worldPosition) => transform.position.y;
     }
 }

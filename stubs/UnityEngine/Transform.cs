@@ -6,12 +6,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum Space
-    {
-        World,
-        Self
-    }
-
     public class Transform : Component, IEnumerable
     {
         internal Transform m_Parent;
@@ -41,11 +35,9 @@ namespace UnityEngine
             set => m_LocalRotation = m_Parent is null ? value : Quaternion.Inverse(m_Parent.rotation) * value;
         }
 
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        public Vector3 eulerAngles => rotation.eulerAngles;
         public Vector3 lossyScale => m_Parent is null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale);
         public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
 
         public Transform parent { get => m_Parent; set => SetParent(value); }
 
@@ -72,19 +64,13 @@ namespace UnityEngine
             return m_Parent is null ? v : m_Parent.TransformPoint(v);
         }
 
-        public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
-
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             if (m_Parent is not null) p = m_Parent.InverseTransformPoint(p);
             return Divide(Quaternion.Inverse(m_LocalRotation) * (p - m_LocalPosition), m_LocalScale);
         }
 
-        public Vector3 InverseTransformPoint(float x, float y, float z) => InverseTransformPoint(new Vector3(x, y, z));
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 TransformDirection(float x, float y, float z) => TransformDirection(new Vector3(x, y, z));
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-        public Vector3 InverseTransformDirection(float x, float y, float z) => InverseTransformDirection(new Vector3(x, y, z));
 
         static Vector3 Divide(Vector3 v, Vector3 s) =>
             new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
@@ -139,13 +125,6 @@ namespace UnityEngine
             old.m_Parent = null;
         }
 
-        public bool IsChildOf(Transform parent)
-        {
-            for (Transform t = this; t is not null; t = t.m_Parent)
-                if (ReferenceEquals(t, parent)) return true;
-            return false;
-        }
-
         public Transform Find(string n)
         {
             Transform t = this;
@@ -161,57 +140,26 @@ namespace UnityEngine
         public int GetSiblingIndex() =>
             m_Parent is null ? Host.Roots.ToList().IndexOf(m_GameObject) : m_Parent.children.IndexOf(this);
 
-        public void SetSiblingIndex(int index)
+        public void SetAsFirstSibling()
         {
             if (m_Parent is null) return;
-            List<Transform> list = m_Parent.children;
-            list.Remove(this);
-            list.Insert(Math.Clamp(index, 0, list.Count), this);
+            m_Parent.children.Remove(this);
+            m_Parent.children.Insert(0, this);
         }
 
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
+        public void Rotate(Vector3 axis, float angle) => m_LocalRotation = m_LocalRotation * Quaternion.AngleAxis(angle, axis);
 
-        public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
+        public void Translate(float x, float y, float z, Transform relativeTo)
         {
-            Quaternion q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self) m_LocalRotation = m_LocalRotation * q;
-            else rotation = q * rotation;
+            var t = new Vector3(x, y, z);
+            position += relativeTo is not null ? relativeTo.TransformDirection(t) : t;
         }
 
-        public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo = Space.Self) =>
-            Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
-
-        public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
+        public void LookAt(Transform target)
         {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            if (relativeTo == Space.Self) m_LocalRotation = m_LocalRotation * q;
-            else rotation = q * rotation;
-        }
-
-        public void Translate(Vector3 translation, Space relativeTo = Space.Self) =>
-            position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
-
-        public void Translate(float x, float y, float z, Space relativeTo = Space.Self) => Translate(new Vector3(x, y, z), relativeTo);
-
-        public void Translate(Vector3 translation, Transform relativeTo) =>
-            position += relativeTo is not null ? relativeTo.TransformDirection(translation) : translation;
-
-        public void Translate(float x, float y, float z, Transform relativeTo) => Translate(new Vector3(x, y, z), relativeTo);
-
-        public void LookAt(Transform target) => LookAt(target, Vector3.up);
-
-        public void LookAt(Transform target, Vector3 worldUp)
-        {
-            if (target is not null) LookAt(target.position, worldUp);
-        }
-
-        public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
-
-        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
-        {
-            Vector3 d = worldPosition - position;
-            if (d.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(d, worldUp);
+            if (target is null) return;
+            Vector3 d = target.position - position;
+            if (d.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(d, Vector3.up);
         }
 
         public IEnumerator GetEnumerator()
@@ -223,20 +171,11 @@ namespace UnityEngine
     public sealed class RectTransform : Transform
     {
         public Vector2 anchoredPosition { get; set; } = new Vector2(0f, 0f);
-        public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
-        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
 
         internal override void CopyLocal(Transform src)
         {
             base.CopyLocal(src);
-            if (src is not RectTransform r) return;
-            anchoredPosition = r.anchoredPosition;
-            sizeDelta = r.sizeDelta;
-            anchorMin = r.anchorMin;
-            anchorMax = r.anchorMax;
-            pivot = r.pivot;
+            if (src is RectTransform r) anchoredPosition = r.anchoredPosition;
         }
     }
 }
