@@ -347,8 +347,9 @@ public static class GameScene
         Obj("Shake", effects).Add<ShakeObject>();
         Obj("Pulse", effects).Add<ScileObject>();
         var queue = Obj("Glass", effects);
-        queue.Add<MeshRenderer>().sharedMaterials = new[] { new Material(), new Material() };
-        queue.GetComponent<MeshRenderer>().sharedMaterial = queue.GetComponent<MeshRenderer>().sharedMaterials[0];
+        var glass = queue.Add<MeshRenderer>();
+        glass.sharedMaterials = new[] { new Material(), new Material() };
+        glass.sharedMaterial = glass.sharedMaterials[0];
         var renderQueue = queue.Add<SetRenderQueue>();
         renderQueue.queue = 3000;
         renderQueue.queues = new[] { 3001, 3002 };
