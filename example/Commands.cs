@@ -13,7 +13,7 @@ using UnityEngine.UI;
 public static class Commands
 {
     public const string Help = "wait S | click PATH | key NAME | type PATH TEXT | slide PATH VALUE | enter|stay|exit PATH OTHER"
-        + " | hit PATH SPEED | move PATH X Y Z | menu PATH ITEM | show PATH [COMPONENT] | quit";
+        + " | hit PATH SPEED | move PATH X Y Z | menu PATH ITEM | send PATH METHOD [TEXT] | show PATH [COMPONENT] | quit";
 
     public static string Run(string line)
     {
@@ -58,6 +58,11 @@ public static class Commands
                     return "";
                 case "menu":
                     return Menu(Find(words[1]), string.Join(" ", words.Skip(2)));
+                case "send":
+                    // What an Inspector event or an animation event does: a call by name, with an
+                    // optional text argument.
+                    Find(words[1]).SendMessage(words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null);
+                    return "";
                 case "show":
                     return words.Length > 2 ? ShowComponent(Find(words[1]), words[2]) : Show(Find(words[1]));
                 default:

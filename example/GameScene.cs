@@ -85,6 +85,7 @@ public static class GameScene
         task.targetArrow = arrow;
         task.career = career;
         task.gameGUI = new[] { carGui };
+        task.Description = Resources.Load<TextAsset>("Data/mission_descriptions");
         var objectsOnLevel = missionObjects.Add<SetObjActiveOnLevel>();
         objectsOnLevel.setActiveObj = setActive;
         objectsOnLevel.FinishPrefab = finish;
@@ -135,6 +136,7 @@ public static class GameScene
         var testUI = Obj("TestUI").Add<TestUI>();
         testUI.Back = Obj("Back", testUI.gameObject);
         testUI.TestInfo = Label("Info", testUI.gameObject);
+        testUI.TestInfo.gameObject.SetActive(false);
         testUI.Mission = Obj("Mission", testUI.gameObject, active: false).Add<InputField>();
     }
 
@@ -154,7 +156,7 @@ public static class GameScene
         join.Add<JoinCarEvacuation>();
         return new Task
         {
-            description = i == 0 ? "Welcome to the job!\\nDrive to the broken car, hook it and tow it to the finish."
+            description = i == 0 ? "Welcome to the job!\\nDrive to the broken car. Hook it and tow it to the finish."
                 : "Mission " + (i + 1) + ": a car broke down.\\nTow it to the finish.",
             StartPosition = Obj("Start" + i, missions, x).transform,
             FinishPosition = Obj("Finish" + i, missions, x, 0, 300).transform,
@@ -271,7 +273,7 @@ public static class GameScene
         manipulator.CloseManipulators = Obj("CloseManipulators", manipulator.gameObject);
         manipulator.Rotate = manipulator.Position = manipulator.Hook = true;
 
-        var harvest = Obj("HarvestTutorial", active: false);
+        var harvest = Obj("HarvestTutorial");
         var slides = harvest.Add<KostylHarvestTutorial>();
         slides.tutorialText = Label("Text", harvest);
         slides.slides = new[] { "Drive up to the tree.", "Knock it down.", "Load the logs." };

@@ -111,6 +111,8 @@ public static class Prefabs
             .Set("partFisrtEvent", "CraneRotate")
             .Set("partSecondEvent", "CraneSlide")
             .Set("partThirdEvent", "HookMove")
+            .Set("PART_MIN_POSITION", -5.5f)
+            .Set("PART2_MAX_POSITION", 0f)
             .Set("cableLine", cable);
         truck.Add<PlayerAnimSounds>();
         return truck;

@@ -300,6 +300,7 @@ public class Manipulator : MonoBehaviour
                 HOOK_MIN_POSITION, HOOK_MAX_POSITION);
             // The flag reads the position before this step is applied, so it lags one call behind.
             isMaxPositionHook = System.Math.Abs(hook.localPosition.y) < 0.1f;
+            isMinPositionHook = currentHookOffset.y <= (HOOK_MIN_POSITION + 0.1f);
             hook.localPosition = currentHookOffset;
 
             AudioManager.instance.PlaySound("hydraulic");

@@ -27,7 +27,7 @@ public class ObjectBreaker : MonoBehaviour
 
             // The hit tree's siblings are reparented under it so they move with its new body.
             int t = other.gameObject.transform.GetSiblingIndex();
-            for (int i = 0; i < other.gameObject.transform.parent.GetChildCount(); i++)
+            for (int i = other.gameObject.transform.parent.GetChildCount() - 1; i >= 0; i--)
             {
                 if (t != i)
                 {

@@ -136,7 +136,7 @@ public class PlayerData : MonoBehaviour
         PlayerPrefs.DeleteAll();
         levelPackInformation.Clear();
         carInformation.Clear();
-        Initialize();
+        LoadDefault();
 
 
     }

@@ -42,6 +42,14 @@ public class MenuTests : GameTest
         Assert.Equal("", Run("menu PlayerData Clear"));
         Assert.True(cars[0].Bougth && cars[0].current && !cars[1].Bougth && !cars[1].current);
         Assert.Equal(0, PlayerData.levelPackInformation.levelPackInfo[1].currentHighestLevel);
+        Assert.Equal(3000, PlayerData.Gold);
+        PlayerData.instance.SaveData();
+
+        Host.Reset();
+        StartMenu();
+        Assert.StartsWith("Welcome, driver!", Find<Text>("Helper(Clone)/Text").text);
+        Assert.Equal(3000, PlayerData.Gold);
+        Assert.True(PlayerData.carInformation.carInfo[0].current && !PlayerData.carInformation.carInfo[1].Bougth);
     }
 
     [Fact]

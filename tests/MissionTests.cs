@@ -51,6 +51,7 @@ public class MissionTests : GameTest
         Assert.Equal(340, car.engineTorque);
         Assert.True(car.useAccelerometerForSteer && !car.steeringWheelControl);
         Assert.True(Find<TowController>(Truck).workMode);
+        Assert.False(Find("TestUI/Info").activeSelf);
         Run("wait 1");
         Assert.False(Find<TowController>(Truck).workMode);
     }
@@ -93,6 +94,16 @@ public class MissionTests : GameTest
     public void AttachCouplesCarAndTowButtonReleasesIt()
     {
         StartMission(1, 0);
+        const string arm = Truck + "/Crane/Base/PartFirst";
+        foreach (var (slider, value) in new[] { ("CraneRotate", 1), ("CraneSlide", 0), ("HookMove", 1) })
+        {
+            Run("slide GUI/Tow/" + slider + " " + value);
+        }
+        Run("wait 5");
+        foreach (var slider in new[] { "CraneRotate", "CraneSlide", "HookMove" })
+        {
+            Run("slide GUI/Tow/" + slider + " 0.5");
+        }
         Attach(0);
         var car = GameManager.instance.PlayerCarControllerV2;
         var joint = Find(Truck).GetComponentInChildren<CharacterJoint>();
@@ -100,11 +111,17 @@ public class MissionTests : GameTest
         Assert.Same(Find<Rigidbody>("Car0"), joint.connectedBody);
         Assert.Equal(EvacuationState.Coupled, Find<CarEvacuation>("Car0").State);
         var hook = Find(Truck + "/Crane/Base/PartFirst/PartSecond/HookBase/Hook").transform;
-        Assert.Equal(hook.position + hook.forward * 2.2f, Find("Car0").transform.position);
+        Assert.InRange(Vector3.Distance(hook.position + hook.forward * 2.2f, Find("Car0").transform.position), 0, 0.1f);
         Assert.Equal((150f, 80f), (car.engineTorque, car.maxspeed));
         Assert.True(RCCCarCamera.instance.towPosition);
         Assert.Equal("Great! Now tow this car to the destination.", Helper());
         Assert.Same(Find("Finish").transform, Find<TargetArrow>("Arrow").target);
+        Run("wait 10");
+        Assert.InRange(Find(arm + "/PartSecond/HookBase/Hook").transform.localPosition.y, -0.1f, 0);
+        Assert.Equal(0f, Find(arm + "/PartSecond").transform.localPosition.z);
+        Assert.InRange(Quaternion.Angle(Quaternion.identity, Find(arm).transform.localRotation), 0, 0.5f);
+        Run("click GUI/Tow/DriveMode");
+        Assert.False(Find<TowController>(Truck).workMode);
 
         Run("click GUI/TowCar/TowButton");
         Run("wait 0.1");
@@ -121,15 +138,15 @@ public class MissionTests : GameTest
         StartMission(1, 0);
         const string arm = Truck + "/Crane/Base/PartFirst";
         Run("slide GUI/Tow/CraneRotate 1");
-        Run("slide GUI/Tow/CraneSlide 1");
+        Run("slide GUI/Tow/CraneSlide 0");
         Run("slide GUI/Tow/HookMove 1");
         Run("wait 1");
         Assert.InRange(Quaternion.Angle(Quaternion.identity, Find(arm).transform.localRotation), 19, 21);
-        Assert.InRange(Find(arm + "/PartSecond").transform.localPosition.z, 2.9f, 3.1f);
+        Assert.InRange(Find(arm + "/PartSecond").transform.localPosition.z, -3.1f, -2.9f);
         Run("wait 4");
         var hook = Find(arm + "/PartSecond/HookBase/Hook").transform;
         Assert.InRange(Quaternion.Angle(Quaternion.identity, Find(arm).transform.localRotation), 69.5f, 70.01f);
-        Assert.Equal(5.5f, Find(arm + "/PartSecond").transform.localPosition.z);
+        Assert.Equal(-5.5f, Find(arm + "/PartSecond").transform.localPosition.z);
         Assert.Equal(-10f, hook.localPosition.y);
         var cable = Find<LineRenderer>(Truck + "/Crane/Cable");
         Assert.Equal(hook.position, cable.GetPosition(1));
@@ -205,7 +222,7 @@ public class MissionTests : GameTest
         Assert.False(Find("LosePanel").activeSelf);
         Assert.Equal(1f, Time.timeScale);
 
-        GameManager.instance.GameOver("Too late!");
+        Run("send GameManager GameOver Too late!");
         Assert.True(Find("LosePanel").activeSelf);
         Assert.Equal("Too late!", Helper());
         Run("wait 0.1");
@@ -301,14 +318,14 @@ public class MissionTests : GameTest
         Run("click Map/Close");
         Assert.False(Find("Map").activeSelf);
 
-        GameManager.instance.Popup("Nice tow!");
+        Run("send GameManager Popup Nice tow!");
         var popup = Find("Pool/Popup(Clone)");
         Assert.True(popup.activeSelf);
         Assert.Equal("Nice tow!", popup.GetComponentInChildren<Text>().text);
         Assert.Equal(Find(Truck).transform.position + Vector3.up * 0.2f, popup.transform.position);
         Run("wait 2.1");
         Assert.False(popup.activeSelf);
-        GameManager.instance.Popup("Again");
+        Run("send GameManager Popup Again");
         Assert.Equal(1, Find("Pool").transform.childCount);
         Assert.True(popup.activeSelf);
 

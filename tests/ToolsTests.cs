@@ -37,6 +37,20 @@ public class ToolsTests : GameTest
         Run("wait 0.1");
         Assert.False(Find("TutorialV2/Window13").activeSelf);
         Assert.Equal(1, Time.timeScale);
+        Assert.False(Find("TutorialV2/Window12").activeSelf);
+        Run("slide GUI/Tow/CraneSlide 0");
+        Run("wait 2");
+        Assert.True(Find("TutorialV2/Window12").activeSelf);
+        Run("click TutorialV2/Window12");
+        Run("slide GUI/Tow/HookMove 1");
+        Run("wait 4");
+        Assert.True(Find("TutorialV2/Window14").activeSelf);
+        Run("click TutorialV2/Window14");
+        Assert.True(PlayerData.isTutorialCompleted);
+        Host.Reset();
+        PlayerData.isTutorialCompleted = false;
+        StartMenu();
+        Assert.True(PlayerData.isTutorialCompleted);
     }
 
     [Fact]
@@ -46,10 +60,9 @@ public class ToolsTests : GameTest
         Run("click MissionText/Close");
         Run("enter TutorTrigger " + Truck);
         Assert.False(Find("TutorialV2/Window10").activeSelf);
-        var tutorial = GameManager.instance.tutorialController;
         for (int n = 1; n <= 5; n++)
         {
-            tutorial.ShowTutorialWindow(n);
+            Run("send Tutorial ShowTutorialWindow " + n);
             Assert.Equal("Tutorial step " + n, Find<Text>("Tutorial/MainText/Text").text);
             Run("click Tutorial/Window" + n + "/Close");
             Run("wait 0.5");
@@ -58,11 +71,10 @@ public class ToolsTests : GameTest
             Run("click Tutorial/Window" + n + "/Close");
             Assert.False(Find("Tutorial/Window" + n).activeSelf);
             Assert.Equal(1, Time.timeScale);
-            tutorial.ShowTutorialWindow(n);
+            Run("send Tutorial ShowTutorialWindow " + n);
             Assert.False(Find("Tutorial/Window" + n).activeSelf);
         }
         Assert.Equal(1, Time.timeScale);
-        Find("HarvestTutorial").SetActive(true);
         foreach (var slide in new[] { "Drive up to the tree.", "Knock it down.", "Load the logs." })
         {
             Assert.Equal(slide, Find<Text>("HarvestTutorial/Text").text);
@@ -95,8 +107,14 @@ public class ToolsTests : GameTest
     public void TreeHitByTheBreakerFallsThenLosesItsPhysics()
     {
         StartMission(1, 0);
+        for (int i = 0; i < 3; i++)
+        {
+            new GameObject("Log").transform.SetParent(Find("Trees").transform);
+        }
         Run("enter Harvester Trees/Tree");
         var tree = Find("Trees/Tree");
+        Assert.Equal(1, Find("Trees").transform.childCount);
+        Assert.Equal(4, tree.transform.childCount);
         Assert.NotNull(tree.GetComponent<Rigidbody>());
         Assert.True(tree.GetComponent<Collider>().enabled);
         Assert.Equal(tree.transform, Find("Trees/Tree/Branch").transform.parent);
@@ -164,12 +182,11 @@ public class ToolsTests : GameTest
         Near(Vector3.right, Find("Finish/Sprite").transform.forward);
         var noise = new Noise(5);
         Assert.All(Enumerable.Range(0, 500).Select(i => noise.Update()), value => Assert.InRange(value, -1f, 1f));
-        var sounds = Find<PlayerAnimSounds>(Truck);
         var loop = AudioManager.instance.loopSource;
-        sounds.PlayTowSound();
+        Run("send " + Truck + " PlayTowSound");
         Assert.True(loop.isPlaying && loop.loop);
         Assert.Equal("hydraulic", loop.clip.name);
-        sounds.StopTowSound();
+        Run("send " + Truck + " StopTowSound");
         Assert.False(loop.isPlaying);
     }
 
@@ -178,6 +195,7 @@ public class ToolsTests : GameTest
     {
         Debug.isDebugBuild = true;
         StartMission(1, 2);
+        Assert.True(Find("TestUI/Info").activeSelf);
         Assert.Equal("LEVEL: 2\n", Find<Text>("TestUI/Info").text);
         Run("key M");
         Assert.True(Find("TestUI/Mission").activeSelf);
@@ -259,9 +277,10 @@ public class ToolsTests : GameTest
         Assert.Equal(150, car.engineTorque);
         Assert.Equal(80, car.maxspeed, 3);
         Assert.Same(body, Find<CharacterJoint>(Truck + "/Crane/Base/PartFirst/PartSecond/HookBase/Hook/AnchorHook/TowCollider").connectedBody);
-        Find<TaskController>("TaskController").Description = new TextAsset("1,First\n2,Second");
+        var career = GameManager.instance.taskController.career;
+        career[1].description = "";
         Run("menu TaskController Parse Description");
-        Assert.Equal("Second", GameManager.instance.taskController.career[1].description);
+        Assert.Equal("Mission 2: a car broke down.\\nTow it to the finish.", career[1].description);
         Run("menu TaskController Complete Mission");
         Assert.True(Find("WinPanel").activeSelf);
         Run("menu GameManager Pause");
@@ -293,7 +312,7 @@ public class ToolsTests : GameTest
         Assert.False(cars.carInfo[1].Bougth);
         Assert.Equal(0, cars.carInfo[1].EngineUpgrade);
         Assert.Same(cars.carInfo[0], cars.currentCar);
-        Assert.False(PlayerPrefs.HasKey("GoldCurrent"));
+        Assert.False(PlayerPrefs.HasKey("NotFirstTime"));
     }
 
     [Fact]

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Resources (registered prefabs and files under Resources/), ScriptableObject, TextAsset.
+// Stand-in for the Unity engine: Resources (registered prefabs and files under Resources/: .json ScriptableObjects, .txt TextAssets, .png sprites), ScriptableObject, TextAsset.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -51,6 +51,8 @@ namespace UnityEngine
                     ScriptableObject.Init(so);
                     return so;
                 });
+            if (type.IsAssignableFrom(typeof(TextAsset)) && File.Exists(file + ".txt"))
+                return Cached("txt:" + path, type, () => new TextAsset(File.ReadAllText(file + ".txt")) { name = Path.GetFileName(path) });
             if (type.IsAssignableFrom(typeof(Sprite)) && File.Exists(file + ".png"))
                 return Cached("png:" + path, type, () => new Sprite { name = Path.GetFileName(path) });
             return null;
