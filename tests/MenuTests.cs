@@ -25,7 +25,7 @@ public class MenuTests : GameTest
         Run("click Upgrade/engine");
         Run("click Upgrade/UpgradeButton");
         PlayerData.levelPackInformation.levelPackInfo[1].currentHighestLevel = 4;
-        PlayerData.instance.SetSteeringType(2);
+        Run("send PlayerData SetSteeringType 2");
         Assert.Empty(Host.Errors);
 
         Host.Reset();
