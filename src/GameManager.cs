@@ -219,7 +219,7 @@ public class GameManager : MonoBehaviour
             inDirt = false;
             playerTransform = playerCar.transform;
             FindObjectOfType<RCCCarCamera>().playerCar = this.playerTransform;
-            PlayerCarControllerV2 = playerTransform.GetComponent<RCCCarControllerV2>();
+            PlayerCarControllerV2 = playerCar.view.GetComponent<RCCCarControllerV2>();
             towGear.Init();
             commonGUI.SetActive(true);
             commonCarGUI.SetActive(true);

@@ -249,8 +249,9 @@ public class Manipulator : MonoBehaviour
 
         
         // While the hook is within 0.4 units vertically of the regulator, it is pushed by positive
-        // steps until the gap reaches 0.4. The loop runs inside a single frame.
-        while (Mathf.Abs(hook.position.y - regulator.position.y) < 0.4f)
+        // steps until the gap reaches 0.4 or the hook its highest position. The loop runs inside a
+        // single frame.
+        while (Mathf.Abs(hook.position.y - regulator.position.y) < 0.4f && hook.localPosition.y < HOOK_MAX_POSITION)
         {
            HookMove(MOVE_SPEED * Time.deltaTime);
         }
@@ -275,7 +276,7 @@ public class Manipulator : MonoBehaviour
         currentPartSecondOffset.z = Mathf.Clamp(currentPartSecondOffset.z + incrementPos,
             PART_MIN_POSITION, PART2_MAX_POSITION);
 
-        while(Mathf.Abs(hook.position.y - regulator.position.y) < 0.4f)
+        while(Mathf.Abs(hook.position.y - regulator.position.y) < 0.4f && hook.localPosition.y < HOOK_MAX_POSITION)
         {
             HookMove(MOVE_SPEED * Time.deltaTime);
         }

@@ -33,9 +33,7 @@ public class ScileObject : MonoBehaviour
             scile.y = maxRazbros;
             transform.localScale = scile;
             yield return new WaitForSecondsRealtime(timeFixSceles);
-            // The timer adds only one frame's deltaTime per cycle, so the loop runs many more
-            // cycles than timeSceles seconds suggests.
-            timer += Time.deltaTime;
+            timer += 2 * timeFixSceles;
         }
         transform.localScale = Vector3.one;
         yield return new WaitForSeconds(timePauseScale);

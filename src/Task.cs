@@ -199,7 +199,7 @@ public class TaskController : MonoBehaviour
         int i = 0;
         foreach (var line in lines)
         {
-            string[] splited = line.Split(',');
+            string[] splited = line.Split(new[] { ',' }, 2);
             career[i].description = splited[1];
             i++;
         }

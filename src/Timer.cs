@@ -46,7 +46,7 @@ public class Timer : MonoBehaviour
     }
     public void StopTimer()
     {
-        timerText.gameObject.SetActive(true);
+        timerText.gameObject.SetActive(false);
         timerObj.SetActive(false);
         timerActive = false;
     }

@@ -6,9 +6,9 @@ public class TutorEvacuatePosition : MonoBehaviour
     {
         if (other.tag == "Player")
         {
-            // Raw euler difference: alignment counts when it lies in (-2, 25) or (335, 360), so a
-            // 350 and 10 degree pair (340) passes.
-            float difference = other.gameObject.transform.eulerAngles.y - this.gameObject.transform.eulerAngles.y;
+            // Euler difference wrapped into 0..360: alignment counts when it lies in (-2, 25) or
+            // (335, 360), so a 350 and 10 degree pair (340) and a 2 and 350 pair (12) pass.
+            float difference = Mathf.Repeat(other.gameObject.transform.eulerAngles.y - this.gameObject.transform.eulerAngles.y, 360);
             Debug.Log(difference);
 
             if ((difference < 25 && difference > -2) || (difference > 335 && difference < 360))

@@ -151,6 +151,16 @@ public class MissionTests : GameTest
         var cable = Find<LineRenderer>(Truck + "/Crane/Cable");
         Assert.Equal(hook.position, cable.GetPosition(1));
         Assert.Equal(hook.parent.position, cable.GetPosition(0));
+
+        // A hook back at its top within 0.4 of the regulator must not stop part one turning.
+        Run("slide GUI/Tow/HookMove 0");
+        Run("wait 4");
+        Find(Truck + "/Crane/Regulator").transform.position = hook.position;
+        Run("slide GUI/Tow/CraneRotate 0");
+        var frames = System.Threading.Tasks.Task.Run(() => Run("wait 1"));
+        Assert.True(frames.Wait(10000), "the push-away loop never ends");
+        Assert.InRange(Quaternion.Angle(Quaternion.identity, Find(arm).transform.localRotation), 49, 51);
+        Assert.Equal(0f, hook.localPosition.y);
     }
 
     [Fact]

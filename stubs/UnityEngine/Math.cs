@@ -264,6 +264,7 @@ namespace UnityEngine
         public static int RoundToInt(float f) => (int)Math.Round(f);
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
         public static float Clamp01(float value) => Clamp(value, 0f, 1f);
+        public static float Repeat(float t, float length) => Clamp(t - Floor(t / length) * length, 0f, length);
 
         // Classic 2D Perlin noise (fixed permutation), mapped to 0..1.
         private static readonly int[] perm = BuildPermutation();
