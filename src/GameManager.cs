@@ -578,7 +578,7 @@ public class GameManager : MonoBehaviour
 
     public void Popup(string message)
     {
-        var newPopup = (pull.Pop("Popup").GetComponent<InGamePopup>());
+        var newPopup = pull.Pop("Popup").GetComponent<InGamePopup>();
         newPopup.Show(playerTransform.position, Color.white, message, 0f);
         // Lifts the popup 0.2 units along the player's up axis, so it sits above the truck.
         newPopup.transform.Translate(0, 0.2f, 0, playerTransform);

@@ -23,7 +23,7 @@ public class LevelPackMenu : MonoBehaviour {
             temp.transform.Find("Text").GetComponent<Text>().text = "" + (i + 1);
             temp.transform.localScale = Vector3.one;
 
-            levelButtons[i].GetComponent<LevelButton>().mission = i + 0;
+            levelButtons[i].GetComponent<LevelButton>().mission = i;
             levelButtons[i].GetComponent<LevelButton>().pack = packId;
 
             levelButtons[i].GetComponent<Button>().onClick.AddListener(delegate

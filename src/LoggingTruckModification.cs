@@ -7,7 +7,7 @@ public class LoggingTruckModification : Modifications {
     {
         rcc.engineTorque += engineModification;
         rcc.brake += brakeModification;
-        LoggingTruckManipulator manip = base.gameObject.GetComponent<LoggingTruckManipulator>();
+        LoggingTruckManipulator manip = gameObject.GetComponent<LoggingTruckManipulator>();
         // Steering upgrade is scaled down by 5 for the manipulator, e.g. 10 adds 2 to sensitivity.
         manip.sensitivity += (steerModification / 5);
     }

@@ -72,9 +72,9 @@ public class Manipulator : MonoBehaviour
     /// </summary>
     void Start()
     {
-        Singleton<GUIControllerManipulator>.Instance.AddEventListener(partFisrtEvent, FirstChangeState);
-        Singleton<GUIControllerManipulator>.Instance.AddEventListener(partSecondEvent, SecondChangeState);
-        Singleton<GUIControllerManipulator>.Instance.AddEventListener(partThirdEvent, ThirdChangeState);
+        GUIControllerManipulator.Instance.AddEventListener(partFisrtEvent, FirstChangeState);
+        GUIControllerManipulator.Instance.AddEventListener(partSecondEvent, SecondChangeState);
+        GUIControllerManipulator.Instance.AddEventListener(partThirdEvent, ThirdChangeState);
 
         //save start position.
         startPartFirstLocation = partFirst.localPosition;
@@ -173,7 +173,7 @@ public class Manipulator : MonoBehaviour
                     HookMove(-(MOVE_SPEED * Time.deltaTime));
                     break;
                 case ManipulatorState.Down:
-                    HookMove((MOVE_SPEED * Time.deltaTime));
+                    HookMove(MOVE_SPEED * Time.deltaTime);
                     break;
             }
         //update cable

@@ -12,7 +12,7 @@ public abstract class Modifications : MonoBehaviour {
     /// </summary>
     private void Start()
     {
-        rcc = base.gameObject.GetComponent<RCCCarControllerV2>();
+        rcc = gameObject.GetComponent<RCCCarControllerV2>();
         Debug.Log("применение модификаций");
         DoModification();
     }

@@ -29,8 +29,8 @@ public class SetRenderQueue : MonoBehaviour
 	{
 		// Returns early if there is no renderer, no material or no queues array; in that case even
 		// the default queue is not applied.
-		if (!(bool) GetComponent<Renderer> ()
-		    || !(bool) GetComponent<Renderer> ().sharedMaterial
+		if (!GetComponent<Renderer> ()
+		    || !GetComponent<Renderer> ().sharedMaterial
 		    || queues == null)
 			return;
 		// Writes to sharedMaterial, so every renderer that shares this material gets the new

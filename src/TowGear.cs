@@ -30,17 +30,17 @@ public class TowGear : MonoBehaviour
 
 
                     gearBoxButton.GetComponent<Image>().sprite =
-                        Resources.Load<Sprite>("Images/dr" + (Mathf.RoundToInt((gearBoxScrollbar.value) + 1)));
+                        Resources.Load<Sprite>("Images/dr" + Mathf.RoundToInt(gearBoxScrollbar.value + 1));
                 }
             }
         });
     }
     private void ChangeGear(float val)
     {
-        var i = Mathf.RoundToInt(val);
-        Debug.Log(Mathf.RoundToInt(i));
+        var mode = Mathf.RoundToInt(val);
+        Debug.Log(mode);
         // Gear 0 is used for drive and -1 for reverse.
-        if (Mathf.RoundToInt(i) == 0)
+        if (mode == 0)
         {
             
             rcc.StartCoroutine("ChangingGear", 0);

@@ -309,7 +309,7 @@ public class UpgradeController : MonoBehaviour
         else
         {
             _loadingBack.SetActive(true);
-            Singleton<DLCSystem.DLCManager>.Instance.LoadSceneFromDLC(sceneName, null);
+            DLCSystem.DLCManager.Instance.LoadSceneFromDLC(sceneName);
         }
     }
 }
