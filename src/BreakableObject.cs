@@ -15,13 +15,13 @@ public class BreakableObject : MonoBehaviour
         if (other.tag == "Player" && !blocked)
         {
             blocked = true;
-            Rigidbody t = gameObject.AddComponent<Rigidbody>();
-            t.mass = 100;
-            t.angularDrag = 5;
-            t.isKinematic = false;
-            t.useGravity = true;
+            Rigidbody body = gameObject.AddComponent<Rigidbody>();
+            body.mass = 100;
+            body.angularDrag = 5;
+            body.isKinematic = false;
+            body.useGravity = true;
             // The push follows the line from the player to the object.
-            t.AddForce((transform.position - other.gameObject.transform.position).normalized * destrucitonForce, ForceMode.Impulse);
+            body.AddForce((transform.position - other.gameObject.transform.position).normalized * destrucitonForce, ForceMode.Impulse);
         }
     }
 }

@@ -87,10 +87,10 @@ public class ButtonCar : MonoBehaviour
         Debug.Log(PlayerData.Gold);
 
         SetCharacteristics();
-        GameObject temp = Instantiate(Resources.Load("Prefabs/Helper")) as GameObject;
-        if (temp != null)
+        GameObject helper = Instantiate(Resources.Load("Prefabs/Helper")) as GameObject;
+        if (helper != null)
         {
-            temp.GetComponentInChildren<Text>().text = "Good choice! I’ll definitely help you work better.";
+            helper.GetComponentInChildren<Text>().text = "Good choice! I’ll definitely help you work better.";
         }
         
         UseCar();

@@ -531,19 +531,19 @@ public class GameManager : MonoBehaviour
     [ContextMenu("Disable Convex")]
     void DisableConvex()
     {
-        MeshCollider[] m = FindObjectsOfType<MeshCollider>();
+        MeshCollider[] meshColliders = FindObjectsOfType<MeshCollider>();
 
-        foreach (MeshCollider mmm in m)
+        foreach (MeshCollider meshCollider in meshColliders)
         {
-            mmm.convex = false;
+            meshCollider.convex = false;
         }
     }
 
-    public void SetStereringType(int i)
+    public void SetStereringType(int type)
     {
-        PlayerData.steeringType = i;
+        PlayerData.steeringType = type;
         // The log text here is only a label; the value logged is the steering mode, not an error.
-        Debug.Log("Exception " + i);
+        Debug.Log("Exception " + type);
         var car = PlayerCarControllerV2;
 
         // Steering modes: 1 steering wheel, 2 accelerometer, 3 neither. Any other value leaves the

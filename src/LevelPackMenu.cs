@@ -17,11 +17,11 @@ public class LevelPackMenu : MonoBehaviour {
         // Creates highestLevel + 1 buttons, with 0-based mission indices and 1-based labels.
         for (int i = 0; i <= PlayerData.levelPackInformation.levelPackInfo[packId].highestLevel; i++)
         {
-            GameObject temp = Instantiate(levelButtonPrefab);
-            temp.GetComponent<Transform>().SetParent(levelButtonParent);
-            levelButtons.Add(temp);
-            temp.transform.Find("Text").GetComponent<Text>().text = "" + (i + 1);
-            temp.transform.localScale = Vector3.one;
+            GameObject levelButton = Instantiate(levelButtonPrefab);
+            levelButton.GetComponent<Transform>().SetParent(levelButtonParent);
+            levelButtons.Add(levelButton);
+            levelButton.transform.Find("Text").GetComponent<Text>().text = "" + (i + 1);
+            levelButton.transform.localScale = Vector3.one;
 
             levelButtons[i].GetComponent<LevelButton>().mission = i;
             levelButtons[i].GetComponent<LevelButton>().pack = packId;
@@ -40,7 +40,7 @@ public class LevelPackMenu : MonoBehaviour {
                 }
             });
 
-            temp.transform.Find("Mask").GetChild(0).GetComponent<Image>().sprite = levelCovers[Random.Range(0, levelCovers.Count)];
+            levelButton.transform.Find("Mask").GetChild(0).GetComponent<Image>().sprite = levelCovers[Random.Range(0, levelCovers.Count)];
         }
     }
     /// <summary>
@@ -55,25 +55,23 @@ public class LevelPackMenu : MonoBehaviour {
             CreateLevel();
 
         }
-        int correntMissionLocal = PlayerData.levelPackInformation.levelPackInfo[packId].currentHighestLevel;
+        int highestOpenLevel = PlayerData.levelPackInformation.levelPackInfo[packId].currentHighestLevel;
         if (Debug.isDebugBuild)
         {
-            correntMissionLocal = levelButtons.Count - 1;
+            highestOpenLevel = levelButtons.Count - 1;
         }
 
         for (int i = 0; i <= levelButtons.Count - 1; i++)
         {
             levelButtons[i].transform.Find("Mask").Find("Lock").GetComponent<Image>().enabled = true;
             levelButtons[i].transform.Find("Mask").Find("ImageCar").GetComponent<Image>().color = new Color(1, 1, 1, 0.5f);
-            var temp = levelButtons[i].GetComponent<Button>();
-            temp.interactable = false;
+            levelButtons[i].GetComponent<Button>().interactable = false;
         }
-        for (int i = 0; i <= correntMissionLocal; i++)
+        for (int i = 0; i <= highestOpenLevel; i++)
         {
             levelButtons[i].transform.Find("Mask").Find("Lock").GetComponent<Image>().enabled = false;
             levelButtons[i].transform.Find("Mask").Find("ImageCar").GetComponent<Image>().color = new Color(1, 1, 1, 1f);
-            var temp = levelButtons[i].GetComponent<Button>();
-            temp.interactable = true;
+            levelButtons[i].GetComponent<Button>().interactable = true;
         }
         PlayerData.missionPack = packId;
     }

@@ -26,13 +26,13 @@ public class ObjectBreaker : MonoBehaviour
             other.gameObject.GetComponent<Collider>().enabled = true;
 
             // The hit tree's siblings are reparented under it so they move with its new body.
-            int t = other.gameObject.transform.GetSiblingIndex();
+            int hitIndex = other.gameObject.transform.GetSiblingIndex();
             for (int i = other.gameObject.transform.parent.GetChildCount() - 1; i >= 0; i--)
             {
-                if (t != i)
+                if (hitIndex != i)
                 {
-                    var tt = (other.gameObject.transform.parent.GetChild(i));
-                    tt.SetParent(other.gameObject.transform);
+                    var sibling = other.gameObject.transform.parent.GetChild(i);
+                    sibling.SetParent(other.gameObject.transform);
                 }
             }
             rb = other.gameObject.AddComponent<Rigidbody>();

@@ -51,15 +51,15 @@ public class PlayerData : MonoBehaviour
             carInformation = Resources.Load<CarInformation>("Data/CarInfo");
             levelPackInformation = Resources.Load<LevelPackInformation>("Data/level_pack_information");
 
-            GameObject tmp = Instantiate(Resources.Load("Prefabs/Helper")) as GameObject;
+            GameObject helper = Instantiate(Resources.Load("Prefabs/Helper")) as GameObject;
             if (!PlayerPrefs.HasKey("NotFirstTime"))
             {
-                tmp.GetComponentInChildren<UnityEngine.UI.Text>().text = "Welcome, driver! A lot people need out there need our help, so let’s waster no time!";
+                helper.GetComponentInChildren<UnityEngine.UI.Text>().text = "Welcome, driver! A lot people need out there need our help, so let’s waster no time!";
                 PlayerPrefs.SetString("NotFirstTime", "NotFirstTime");
             }
             else
             {
-                tmp.GetComponentInChildren<UnityEngine.UI.Text>().text = "Welcome back! Ready for another busy day?";
+                helper.GetComponentInChildren<UnityEngine.UI.Text>().text = "Welcome back! Ready for another busy day?";
             }
 
 

@@ -59,10 +59,10 @@ public class SetObjActiveOnLevel : MonoBehaviour
         for (int i = 0; i < size; i++)
         {
             
-            GameObject tmp = new GameObject();
-            tmp.name = string.Format(" ({0})", i+1);
-            tmp.transform.SetParent(transform);
-            setActiveObj[i] = tmp;
+            GameObject slot = new GameObject();
+            slot.name = string.Format(" ({0})", i+1);
+            slot.transform.SetParent(transform);
+            setActiveObj[i] = slot;
         }
     }
 
@@ -70,10 +70,10 @@ public class SetObjActiveOnLevel : MonoBehaviour
     {
         foreach (var item in Names)
         {
-            Transform tmp = go.transform.Find(item);
-            if (tmp)
+            Transform child = go.transform.Find(item);
+            if (child)
             {
-                DestroyImmediate(tmp.gameObject);
+                DestroyImmediate(child.gameObject);
             }
         }
     }

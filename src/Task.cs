@@ -150,32 +150,32 @@ public class TaskController : MonoBehaviour
 
         AudioManager.instance.PlaySound("win");
         GameManager.instance.commonGUI.SetActive(false);
-        int kilo = 0;
+        int reward = 0;
         if (PlayerData.missionLevel < 4)
         {
-            kilo = 100;
+            reward = 100;
         }
         else if (PlayerData.missionLevel < 7)
         {
-            kilo = 130;
+            reward = 130;
         }
         else if (PlayerData.missionLevel < 14)
         {
-            kilo = 150;
+            reward = 150;
         }
         else if (PlayerData.missionLevel < 20)
         {
-            kilo = 180;
+            reward = 180;
         }
         else if (PlayerData.missionLevel < 25)
         {
-            kilo = 210;
+            reward = 210;
         }
         else
         {
-            kilo = 250;
+            reward = 250;
         }
-        win_screen.Show(kilo);
+        win_screen.Show(reward);
     }
 
     public void ResetTaskCounters()

@@ -8,34 +8,32 @@ public class TerrainChange : MonoBehaviour
 
     [ContextMenu("RemoveTree")]
     public void RemoveTree() {
-        TerrainCollider _tc = GetComponent<TerrainCollider>();
-        TerrainData theTData = _tc.terrainData;
+        TerrainCollider terrainCollider = GetComponent<TerrainCollider>();
+        TerrainData terrainData = terrainCollider.terrainData;
         List<TreeInstance> treeLocations = new List<TreeInstance>();
-        TreeInstance[] tree = theTData.treeInstances;
-        for (int i = theTData.treeInstanceCount - 1; i > 0; i--) {
+        for (int i = terrainData.treeInstanceCount - 1; i > 0; i--) {
             if (i % 3 != 0) {
-                treeLocations.Add(theTData.GetTreeInstance(i));
+                treeLocations.Add(terrainData.GetTreeInstance(i));
             }
         }
-        theTData.treeInstances = treeLocations.ToArray();
+        terrainData.treeInstances = treeLocations.ToArray();
     }
     [ContextMenu("SetTreeToDestroy")]
     public void SetTreeToDestroy() {
-        TerrainCollider _tc = GetComponent<TerrainCollider>();
-        TerrainData theTData = _tc.terrainData;
+        TerrainCollider terrainCollider = GetComponent<TerrainCollider>();
+        TerrainData terrainData = terrainCollider.terrainData;
         List<TreeInstance> treeLocations = new List<TreeInstance>();
-        TreeInstance[] tree = theTData.treeInstances;
         List<Vector3> treePositions = new List<Vector3>();
         Terrain terrain = GetComponent<Terrain>();
-        for (int i = 0; i < theTData.treeInstanceCount; i++) {
-            treeLocations.Add(theTData.GetTreeInstance(i));
+        for (int i = 0; i < terrainData.treeInstanceCount; i++) {
+            treeLocations.Add(terrainData.GetTreeInstance(i));
             treePositions.Add(
                Vector3.Scale(treeLocations[i].position, terrain.terrainData.size)
                +  terrain.transform.position
            );
-              GameObject tmp = GameObject.Instantiate(objToDestoy);
-              tmp.transform.position = treePositions[i];
-              tmp.transform.parent = this.transform;
+              GameObject marker = GameObject.Instantiate(objToDestoy);
+              marker.transform.position = treePositions[i];
+              marker.transform.parent = this.transform;
         }
     }
 

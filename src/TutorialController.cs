@@ -21,7 +21,7 @@ public class TutorialController : MonoBehaviour
     bool isT_4_Showed;
     bool isT_5_Showed;
     bool ExitFlag;
-    bool flag;
+    bool isWindowOpen;
 
     public void Init()
     {
@@ -90,7 +90,7 @@ public class TutorialController : MonoBehaviour
     {
 
 
-        flag = true;
+        isWindowOpen = true;
         tutorialWindows[index - 1].SetActive(true);
         mainText.SetActive(true);
 
@@ -107,7 +107,7 @@ public class TutorialController : MonoBehaviour
         
         // Time scale is forced to zero every frame while a window is open, so other code cannot
         // resume play.
-        if (flag)
+        if (isWindowOpen)
         {
             Time.timeScale = 0;
         }
@@ -123,7 +123,7 @@ public class TutorialController : MonoBehaviour
         // Calls inside the 0.5-second lock are ignored, not queued; the player has to click again.
         if (ExitFlag) return;
 
-        flag = false;
+        isWindowOpen = false;
         Time.timeScale = 1;
         tutorialWindows[index - 1].SetActive(false);
         mainText.SetActive(false);
